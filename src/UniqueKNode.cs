@@ -58,8 +58,8 @@ namespace UniqueKAppLib
             linkId = lid;
             cwNeighbor = cw;
             ccwNeighbor = ccw;
-            rcvdMsg = new UniqueKMsg(-1, -2);
-            sentMsg = new UniqueKMsg(-1, -2);
+            rcvdMsg = new UniqueKMsg(UniqueKUtility.NOMESSAGE, UniqueKUtility.NOCOUNT);
+            sentMsg = new UniqueKMsg(UniqueKUtility.NOMESSAGE, UniqueKUtility.NOCOUNT);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace UniqueKAppLib
                 rcvdMsg = originalList[selfIndex];
                 // Only X is tested for emptiness, so any message with X of -1 counts as empty
                 // whatever C holds.
-                if ((rcvdMsg as UniqueKMsg).X > -1) // not empty
+                if ((rcvdMsg as UniqueKMsg).X > UniqueKUtility.NOMESSAGE) // not empty
                 {
                     if (!active) // passive
                     {
@@ -103,7 +103,7 @@ namespace UniqueKAppLib
                         // Row #3: Strip self generated message
                         if ((rcvdMsg as UniqueKMsg).X == uid)
                         {
-                            msgLst[cwIndex] = (sentMsg = new UniqueKMsg(-1, -2));
+                            msgLst[cwIndex] = sentMsg = new UniqueKMsg(UniqueKUtility.NOMESSAGE, UniqueKUtility.NOCOUNT);
                         }
 
                         // Row #4: Finish message
@@ -186,13 +186,13 @@ namespace UniqueKAppLib
                         {
                             leaderElected = true;
                             leader = uid;
-                            msgLst[cwIndex] = sentMsg = new UniqueKMsg(-1, -2);
+                            msgLst[cwIndex] = sentMsg = new UniqueKMsg(UniqueKUtility.NOMESSAGE, UniqueKUtility.NOCOUNT);
                         }
                     }
                 }
                 else
                 {
-                    msgLst[cwIndex] = sentMsg = new UniqueKMsg(-1, -2);
+                    msgLst[cwIndex] = sentMsg = new UniqueKMsg(UniqueKUtility.NOMESSAGE, UniqueKUtility.NOCOUNT);
                 }
             }
         }
