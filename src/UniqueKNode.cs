@@ -80,8 +80,7 @@ namespace UniqueKAppLib
             {
                 // The first tick sends (uid, 0): a counter of zero means the ID has not yet been
                 // seen going around.
-                MESSAGE tmpMsg = new UniqueKMsg(uid, 0);
-                msgLst[cwIndex] = sentMsg = tmpMsg;
+                msgLst[cwIndex] = sentMsg = new UniqueKMsg(uid, 0);
                 init = false;
                 hasStarted = true;
             }

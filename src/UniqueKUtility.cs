@@ -91,10 +91,8 @@ namespace UniqueKAppLib
         /// </summary>
         public override bool Initialize(int n, ref List<Node> nodeList, ref List<MESSAGE> msgList, ref string errMsg)
         {
-            int k = UNDEFINED;
-
             // Find k
-            k = FindK(nodeList);
+            int k = FindK(nodeList);
 
             for (int i = 0; i < n; i++)
             {
@@ -382,8 +380,6 @@ namespace UniqueKAppLib
         /// </summary>
         public static int FindK(List<Node> list)
         {
-            int result;
-
             // Temporary list
             List<int> tempList = new List<int>(list.Count);
 
@@ -394,9 +390,7 @@ namespace UniqueKAppLib
             }
 
             // calls another function
-            result = FindK(tempList);
-
-            return result;
+            return FindK(tempList);
         }
 
         /// <summary>
