@@ -164,8 +164,8 @@ namespace UniqueKAppLib
             {
                 // Create the string
                 result += String.Format("N = {0}", n) + Environment.NewLine;
-                result += String.Format("[ The ring in clockwise orientation ]") + Environment.NewLine;
-                result += String.Format("-------------------------------------") + Environment.NewLine;
+                result += "[ The ring in clockwise orientation ]" + Environment.NewLine;
+                result += "-------------------------------------" + Environment.NewLine;
                 for (int i = 0; i < n; i++)
                 {
                     result += String.Format("[{0}]  ", nodeList[i].UID);
@@ -231,9 +231,9 @@ namespace UniqueKAppLib
                     result += String.Format("Step : {0}", step) + Environment.NewLine;
                 }
 
-                result += String.Format("ID\tActive\tElected\tisLeader\tLeader\tCount\tRcvd Msg\tSent Msg");
+                result += "ID\tActive\tElected\tisLeader\tLeader\tCount\tRcvd Msg\tSent Msg";
                 result += Environment.NewLine;
-                result += String.Format("-------\t-------\t-------\t-------\t-------\t-------\t-------\t\t-------");
+                result += "-------\t-------\t-------\t-------\t-------\t-------\t-------\t\t-------";
                 result += Environment.NewLine;
                 for (int i = 0; i < n; i++)
                 {
